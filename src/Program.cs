@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace myVsCom
@@ -18,6 +19,9 @@ namespace myVsCom
 
             // Form1 is kept in a static field so other code can reach the running main window.
             MF1 = new Form1();
+            // The form's read and timed-send threads run its own Read and TimerSend loops.
+            MF1.setComReadThread(new Thread(new ThreadStart(MF1.Read)));
+            MF1.setTimerSendThread(new Thread(new ThreadStart(MF1.TimerSend)));
             Application.Run(MF1);
         }
     }
