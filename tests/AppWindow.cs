@@ -125,7 +125,7 @@ namespace myVsCom.Tests
         }
 
         //把焦点给控件、指针移到其上，再用xdotool按键
-        public void Keys(string name, params string[] xdotool)
+        public void Xdo(string name, params string[] xdotool)
         {
             Point p = Ui(() =>
             {
@@ -136,6 +136,13 @@ namespace myVsCom.Tests
             Run("xdotool", "mousemove " + p.X + " " + p.Y);
             Run("xdotool", string.Join(" ", xdotool));
             Thread.Sleep(300);
+        }
+
+        //stty读出的串口设置含有这些项
+        public static void SttyHas(params string[] items)
+        {
+            string stty = Run("stty", "-a -F " + Port);
+            Assert.True(items.All(stty.Split(new[] { ' ', ';', '\n' }, StringSplitOptions.RemoveEmptyEntries).Contains), stty);
         }
 
         public static string Run(string file, string args)

@@ -65,5 +65,118 @@ namespace myVsCom.Tests
                 Assert.Null(w.MainError);
             }
         }
+
+        //HEX显示：勾选时把接收框内容转为HEX，取消时转回，R:不变
+        [Fact]
+        public void HexDisplayTogglesShownText()
+        {
+            using (AppWindow w = new AppWindow())
+            {
+                w.Open();
+                w.WritePeer("AB\r");
+                Assert.True(AppWindow.WaitFor(() => w.Counter("comRecCounter") == "3"));
+                w.Ui(() => w.Get<CheckBox>("hexRecCheckBox").Checked = true);
+                Assert.Equal("41 42 0D ", w.Text("recTextBox"));
+                w.WritePeer("C");
+                Assert.True(AppWindow.WaitFor(() => w.Text("recTextBox") == "41 42 0D 43 "), w.Text("recTextBox"));
+                w.Ui(() => w.Get<CheckBox>("hexRecCheckBox").Checked = false);
+                Assert.Equal("AB\rC", w.Text("recTextBox"));
+                Assert.Equal("4", w.Counter("comRecCounter"));
+            }
+        }
+
+        //串口设置：波特率、停止位、校验、流控制到达串口；打开时设置框不可用，关闭后恢复
+        [Fact]
+        public void PortSettingsReachThePort()
+        {
+            string[] boxes = { "portNameComboBox", "baudRateComBox", "dataBitsComBox", "parityComBox", "stopBitsComBox", "flowCtlComBox", "comOpenButton" };
+            using (AppWindow w = new AppWindow())
+            {
+                w.Ui(() => { w.Get<ComboBox>("baudRateComBox").SelectedIndex = 4; w.Get<ComboBox>("stopBitsComBox").SelectedIndex = 2; w.Get<ComboBox>("parityComBox").SelectedIndex = 1; w.Get<ComboBox>("flowCtlComBox").SelectedIndex = 2; });
+                w.Open();
+                AppWindow.SttyHas("19200", "cstopb", "parodd", "crtscts");
+                Assert.True(w.Ui(() => boxes.All(n => !w.Form.Controls[n].Enabled)));
+                w.Click("comCloseButton");
+                Assert.True(w.Ui(() => boxes.All(n => w.Form.Controls[n].Enabled) && !w.Get<Button>("comCloseButton").Enabled));
+                w.Ui(() => w.Get<ComboBox>("flowCtlComBox").SelectedIndex = 1);
+                w.Open();
+                AppWindow.SttyHas("ixon", "ixoff", "-crtscts");
+            }
+        }
+
+        //自定义波特率：选Custem后键入数字，退格删去末位，超过250000时用9600
+        [Fact]
+        public void CustomBaudRate()
+        {
+            using (AppWindow w = new AppWindow())
+            {
+                w.Ui(() => w.Get<ComboBox>("baudRateComBox").SelectedIndex = 9);
+                w.Xdo("baudRateComBox", "type", "600");
+                Assert.Equal("600", w.Text("baudRateComBox"));
+                w.Open();
+                AppWindow.SttyHas("600");
+                w.Click("comCloseButton");
+                w.Xdo("baudRateComBox", "key", "BackSpace");
+                Assert.Equal("60", w.Text("baudRateComBox"));
+                w.Xdo("baudRateComBox", "key", "BackSpace", "BackSpace", "type", "800000");
+                Assert.Equal("800000", w.Text("baudRateComBox"));
+                w.Open();
+                AppWindow.SttyHas("9600");
+            }
+        }
+
+        //接收框作终端：键入即发送，回显，回车按回车输入的选择发送，退格发送0x08
+        [Fact]
+        public void TypingInReceiveBox()
+        {
+            using (AppWindow w = new AppWindow())
+            {
+                w.Open();
+                w.Ui(() => w.Get<CheckBox>("echoCheckBox").Checked = true);
+                w.Xdo("recTextBox", "type", "ab");
+                Assert.Equal("ab", w.ReadPeer(2));
+                Assert.Equal("ab", w.Text("recTextBox"));
+                w.Ui(() => w.Get<CheckBox>("hexRecCheckBox").Checked = true);
+                w.Xdo("recTextBox", "type", "c");
+                Assert.Equal("61 62 63 ", w.Text("recTextBox"));
+                w.Ui(() => w.Get<CheckBox>("echoCheckBox").Checked = false);
+                w.Xdo("recTextBox", "type", "d");
+                Assert.Equal("cd", w.ReadPeer(2));
+                Assert.Equal("61 62 63 ", w.Text("recTextBox"));
+                string[] enters = { "\r", "\n", "\r\n" };
+                for (int i = 0; i < enters.Length; i++)
+                {
+                    w.Ui(() => w.Get<ComboBox>("enterComboBox").SelectedIndex = i);
+                    w.Xdo("recTextBox", "key", "Return");
+                    Assert.Equal(enters[i], w.ReadPeer(enters[i].Length));
+                }
+                w.Xdo("recTextBox", "key", "BackSpace");
+                Assert.Equal("\b", w.ReadPeer(1));
+                Assert.Equal("9", w.Counter("comSndCounter"));
+            }
+        }
+
+        //清除接收、清除发送清空框和计数；单击S:或R:计数清零
+        [Fact]
+        public void ClearingBoxesAndCounters()
+        {
+            using (AppWindow w = new AppWindow())
+            {
+                w.Open();
+                w.WritePeer("abc");
+                Assert.True(AppWindow.WaitFor(() => w.Counter("comRecCounter") == "3"));
+                w.Ui(() => w.Get<TextBox>("sndTextBox").Text = "xy");
+                w.Click("comSendButton");
+                w.Click("recClearButton");
+                w.Click("sndClearButton");
+                Assert.Equal(new[] { "", "0", "", "0" }, new[] { w.Text("recTextBox"), w.Counter("comRecCounter"), w.Text("sndTextBox"), w.Counter("comSndCounter") });
+                w.WritePeer("d");
+                Assert.True(AppWindow.WaitFor(() => w.Counter("comRecCounter") == "1"));
+                w.Ui(() => { w.Get<TextBox>("sndTextBox").Text = "z"; w.Get<Button>("comSendButton").PerformClick(); });
+                w.Ui(() => ((StatusStrip)w.Form.Controls["statusStrip1"]).Items["comSndCounter"].PerformClick());
+                w.Ui(() => ((StatusStrip)w.Form.Controls["statusStrip1"]).Items["comRecCounter"].PerformClick());
+                Assert.Equal(new[] { "0", "0", "d" }, new[] { w.Counter("comSndCounter"), w.Counter("comRecCounter"), w.Text("recTextBox") });
+            }
+        }
     }
 }
