@@ -10,6 +10,7 @@ gcc -shared -fPIC -o /tmp/myVsCom-ptyshim.so "$here/ptyshim.c" -ldl
 socat pty,raw,echo=0,link=/dev/ttyUSB9 pty,raw,echo=0,link="$SERIAL_PEER" &
 socat_pid=$!
 trap 'kill $socat_pid 2>/dev/null' EXIT
+trap 'exit 1' INT TERM
 while [ ! -e /dev/ttyUSB9 ] || [ ! -e "$SERIAL_PEER" ]; do sleep 0.1; done
 echo "serial stand-in: /dev/ttyUSB9 <-> $SERIAL_PEER"
 LD_PRELOAD=/tmp/myVsCom-ptyshim.so "$@"

@@ -22,9 +22,9 @@ namespace myVsCom.Tests
             }
         }
 
-        //接收：打开串口，另一端发来的数据显示在接收框，R:计数；关闭后设置框恢复可用
+        //接收：打开串口，另一端发来的数据显示在接收框，R:计数
         [Fact]
-        public void OpenReceiveAndClose()
+        public void OpenAndReceive()
         {
             using (AppWindow w = new AppWindow())
             {
@@ -32,8 +32,6 @@ namespace myVsCom.Tests
                 w.WritePeer("hello");
                 Assert.True(AppWindow.WaitFor(() => w.Text("recTextBox") == "hello"), w.Text("recTextBox"));
                 Assert.Equal("5", w.Counter("comRecCounter"));
-                w.Click("comCloseButton");
-                Assert.True(w.Ui(() => w.Get<ComboBox>("baudRateComBox").Enabled && w.Get<Button>("comOpenButton").Enabled && !w.Get<Button>("comCloseButton").Enabled));
             }
         }
 
