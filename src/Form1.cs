@@ -12,7 +12,7 @@ namespace myVsCom
             int i;
             int escLen;
             Boolean flag;
-            string escStr = null;
+            string escStr;
             string rtnString = "";          //返回的字符串
 
             for (i = 0; i < str.Length; i++)
