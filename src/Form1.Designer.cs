@@ -208,7 +208,7 @@ namespace myVsCom
             {
                 if (str.Length > 0)
                 {
-                    rtnStr = Convert.ToInt32(str);
+                    Int32.TryParse(str, out rtnStr);        //超出int范围时为0
                 }
                 else
                 {
@@ -307,7 +307,7 @@ namespace myVsCom
                                 recBuff += doubleByteChar.ToString();
                             }
                             ir = recTextBox.BeginInvoke(new InvokeDelegate(ComReadDelegate));//启动读线程正确显示数据
-                            recTextBox.EndInvoke(ir);                                       //主线程等待控件更新
+                            while (comRdTheadFlag && !ir.AsyncWaitHandle.WaitOne(comReadThreadSlpTime)){}  //主线程等待控件更新，关闭窗口时不再等待
                         }
                     }
                 }
@@ -1018,9 +1018,9 @@ namespace myVsCom
                     serialPort.Open();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                
+                MessageBox.Show(this, ex.Message, "串口打开失败", MessageBoxButtons.OK);
             }
             //如果串口正常开启，则开启串口读写子线程
             if (serialPort.IsOpen)
@@ -1094,7 +1094,7 @@ namespace myVsCom
                         flag = false;
                     }
                 }
-                if (flag)
+                if (flag && Int32.TryParse(tstr, out i))
                 {
                     if (Convert.ToInt32(timerTextBox.Text) > 10)
                     {
@@ -1112,6 +1112,7 @@ namespace myVsCom
                 }
                 else
                 {
+                    timerSndCheckBox.Checked = false;
                     timMsg = "输入了非法字符";
                     cap = "输入错误";
                     MessageBoxButtons btns = MessageBoxButtons.OK;
@@ -1139,19 +1140,25 @@ namespace myVsCom
         //HEX发送选择框事件
         private void hexSendCheckBox_Click(object sender, EventArgs e)
         {
+            if (mixSendCheckBox.Checked)        //由混合转意切换过来时才交换发送区内容
+            {
+                mixSndBuff = sndTextBox.Text;
+                sndTextBox.Text = hexSndBuff;
+            }
             mixSendCheckBox.Checked = false;
             hexSendCheckBox.Checked = true;
-            mixSndBuff = sndTextBox.Text;
-            sndTextBox.Text = hexSndBuff;
         }
 
         //hex混合发送选择框事件
         private void mixSendCheckBox_Click(object sender, EventArgs e)
         {
+            if (hexSendCheckBox.Checked)        //由HEX切换过来时才交换发送区内容
+            {
+                hexSndBuff = sndTextBox.Text;
+                sndTextBox.Text = mixSndBuff;
+            }
             hexSendCheckBox.Checked = false;
             mixSendCheckBox.Checked = true;
-            hexSndBuff = sndTextBox.Text;
-            sndTextBox.Text = mixSndBuff;
         }
 
         private void recTextBox_KeyDown(object sender, KeyEventArgs e)
@@ -1173,9 +1180,15 @@ namespace myVsCom
                 }
                 if(serialPort.IsOpen)
                 {
-                    serialPort.Write(Convert.ToChar(e.KeyValue).ToString());
-                    comSndCnt ++;
-                    comSndCounter.Text = Convert.ToString(comSndCnt);
+                    try
+                    {
+                        serialPort.Write(Convert.ToChar(e.KeyValue).ToString());
+                        comSndCnt ++;
+                        comSndCounter.Text = Convert.ToString(comSndCnt);
+                    }
+                    catch (TimeoutException)
+                    {
+                    }
                 }
             }
             else if (e.KeyValue == 46)
@@ -1200,9 +1213,15 @@ namespace myVsCom
                     }
                     if(serialPort.IsOpen)
                     {
-                        serialPort.Write(Convert.ToChar(e.KeyValue).ToString());
-                        comSndCnt ++;
-                        comSndCounter.Text = Convert.ToString(comSndCnt);
+                        try
+                        {
+                            serialPort.Write(Convert.ToChar(e.KeyValue).ToString());
+                            comSndCnt ++;
+                            comSndCounter.Text = Convert.ToString(comSndCnt);
+                        }
+                        catch (TimeoutException)
+                        {
+                        }
                     }
                 }
             }
@@ -1226,9 +1245,15 @@ namespace myVsCom
                 }
                 if (serialPort.IsOpen)
                 {
-                    serialPort.Write(e.KeyChar.ToString());
-                    comSndCnt++;
-                    comSndCounter.Text = Convert.ToString(comSndCnt);
+                    try
+                    {
+                        serialPort.Write(e.KeyChar.ToString());
+                        comSndCnt++;
+                        comSndCounter.Text = Convert.ToString(comSndCnt);
+                    }
+                    catch (TimeoutException)
+                    {
+                    }
                 }
             }
             else if (Convert.ToInt32(e.KeyChar) == 13)
@@ -1249,9 +1274,15 @@ namespace myVsCom
                     }
                     if (serialPort.IsOpen)
                     {
-                        serialPort.Write('\n'.ToString());
-                        comSndCnt++;
-                        comSndCounter.Text = Convert.ToString(comSndCnt);
+                        try
+                        {
+                            serialPort.Write('\n'.ToString());
+                            comSndCnt++;
+                            comSndCounter.Text = Convert.ToString(comSndCnt);
+                        }
+                        catch (TimeoutException)
+                        {
+                        }
                     }
                 }
             }

@@ -87,9 +87,15 @@ namespace myVsCom
                 else
                 {
                     sndBytes = Encoding.GetEncoding(28591).GetBytes(sndStr);     //0-255的字符各发送为一个字节
-                    serialPort.Write(sndBytes, 0, sndBytes.Length);
-                    comSndCnt += sndBytes.Length;
-                    comSndCounter.Text = Convert.ToString(comSndCnt);
+                    try
+                    {
+                        serialPort.Write(sndBytes, 0, sndBytes.Length);
+                        comSndCnt += sndBytes.Length;
+                        comSndCounter.Text = Convert.ToString(comSndCnt);
+                    }
+                    catch (TimeoutException)
+                    {
+                    }
                 }
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -48,7 +49,7 @@ namespace myVsCom.Tests
             }
         }
 
-        //退出：串口打开并收到数据后关闭窗口，Program.Main无异常地返回
+        //退出：串口打开并收到数据后关闭窗口，关闭时读线程正等界面更新也不卡住，Program.Main无异常地返回
         [Fact]
         public void CloseWindowStopsThreads()
         {
@@ -58,6 +59,7 @@ namespace myVsCom.Tests
                 w.Ui(() => w.Get<CheckBox>("timerSndCheckBox").Checked = true);
                 w.WritePeer("x");
                 Assert.True(AppWindow.WaitFor(() => w.Counter("comRecCounter") == "1"));
+                w.Form.BeginInvoke(new Action(() => { w.WritePeer("y"); Thread.Sleep(300); w.Form.Close(); }));
                 Assert.True(w.CloseWindow(5000), "Program.Main did not return");
                 Assert.Null(w.MainError);
             }
