@@ -15,7 +15,7 @@ namespace myVsCom
         private Thread timerSendThread;
         private int comReadThreadSlpTime;                                       //串口读线程延时，增强稳定性
         private int timerSendThreadSlpTime;                                     //定时发送线程延时，增强稳定性
-        private bool comRdTheadFlag;                                            //串口接收线程标志位
+        private bool comRdThreadFlag;                                           //串口接收线程标志位
         private bool timerSndThreadFlag;                                        //定时发送线程标志位
 
         private System.Windows.Forms.StatusStrip statusStrip1;
@@ -62,7 +62,7 @@ namespace myVsCom
         private String recBuff;
         private String hexSndBuff;
         private String mixSndBuff;
-        private String Custrom_Bandrate;                    
+        private String customBaudRate;                    
         int comRcvCnt, comSndCnt;
 
         public Form1()
@@ -86,7 +86,7 @@ namespace myVsCom
         private void ReleaseResources()
         {
             serialPort.Close();
-            comRdTheadFlag = false;
+            comRdThreadFlag = false;
             while (comReadThread.IsAlive){}
 
             if (timerSndCheckBox.Checked){timerSndCheckBox.Checked = false;}
@@ -191,7 +191,7 @@ namespace myVsCom
         private int StringToDec(string str)
         {
             int i;
-            int Tag, rtnStr;
+            int Tag, rtnDec;
             Boolean rflag = false;             //为真表示有非法字符
 
             for (i = 0; i < str.Length; i++)
@@ -208,18 +208,18 @@ namespace myVsCom
             {
                 if (str.Length > 0)
                 {
-                    Int32.TryParse(str, out rtnStr);        //超出int范围时为0
+                    Int32.TryParse(str, out rtnDec);        //超出int范围时为0
                 }
                 else
                 {
-                    rtnStr = 0;
+                    rtnDec = 0;
                 }
             }
             else
             {
-                rtnStr = 0;
+                rtnDec = 0;
             }
-            return rtnStr;
+            return rtnDec;
         }
 
         //ASCII码字符串转换为字符串，如："123 "-->"{"
@@ -290,7 +290,7 @@ namespace myVsCom
             byte[] dataRead;
             int bytesRead;
             IAsyncResult ir = null;
-            while (comRdTheadFlag)
+            while (comRdThreadFlag)
             {
                 try
                 {
@@ -307,7 +307,7 @@ namespace myVsCom
                                 recBuff += doubleByteChar.ToString();
                             }
                             ir = recTextBox.BeginInvoke(new InvokeDelegate(ComReadDelegate));//启动读线程正确显示数据
-                            while (comRdTheadFlag && !ir.AsyncWaitHandle.WaitOne(comReadThreadSlpTime)){}  //主线程等待控件更新，关闭窗口时不再等待
+                            while (comRdThreadFlag && !ir.AsyncWaitHandle.WaitOne(comReadThreadSlpTime)){}  //主线程等待控件更新，关闭窗口时不再等待
                         }
                     }
                 }
@@ -574,7 +574,7 @@ namespace myVsCom
             this.baudRateComBox.Name = "baudRateComBox";
             this.baudRateComBox.Size = new System.Drawing.Size(75, 20);
             this.baudRateComBox.TabIndex = 19;
-            this.baudRateComBox.SelectedIndexChanged += new System.EventHandler(this.comboBox2_SelectedIndexChanged);
+            this.baudRateComBox.SelectedIndexChanged += new System.EventHandler(this.baudRateComBox_SelectedIndexChanged);
             this.baudRateComBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.baudRateComBox_KeyPress);
             // 
             // dataBitsComBox
@@ -837,7 +837,7 @@ namespace myVsCom
 
         }
 
-        private void comboBox2_SelectedIndexChanged(object sender, EventArgs e)
+        private void baudRateComBox_SelectedIndexChanged(object sender, EventArgs e)
         {
 
         }
@@ -869,7 +869,7 @@ namespace myVsCom
             //初始化线程参数
             comReadThreadSlpTime = 10;                  //10ms
             timerSendThreadSlpTime = 100;               //定时发送线程睡眠时间初始为100ms
-            comRdTheadFlag = true;                      //串口读线程正常开启时为true
+            comRdThreadFlag = true;                     //串口读线程正常开启时为true
             timerSndThreadFlag = true;                  //定时发送线程正常开启时为true
 
             mixSendCheckBox.Checked = true;             //初始化默认发送类型：混合转义发送
@@ -882,7 +882,7 @@ namespace myVsCom
             serialPort.WriteTimeout = 100;
 
             enterComboBox.SelectedIndex = 0;
-            Custrom_Bandrate = "";
+            customBaudRate = "";
         }
 
         //打开串口按钮
@@ -926,10 +926,10 @@ namespace myVsCom
                     break;
                 case 9:
                     
-                    int Bandrate = (int)StringToDec(baudRateComBox.Items[9].ToString());    //获取自定义波特率
-                    if (Bandrate > 0 && Bandrate <= 250000)                                 //设置合理的波特率
+                    int baudRate = (int)StringToDec(baudRateComBox.Items[9].ToString());    //获取自定义波特率
+                    if (baudRate > 0 && baudRate <= 250000)                                 //设置合理的波特率
                     {
-                        serialPort.BaudRate = Bandrate;
+                        serialPort.BaudRate = baudRate;
                     }
                     else
                     {
@@ -1317,13 +1317,13 @@ namespace myVsCom
             {
                 if ((Convert.ToInt32(e.KeyChar) >= 48) && (Convert.ToInt32(e.KeyChar) <= 57))
                 {
-                    Custrom_Bandrate += Convert.ToString(e.KeyChar);
-                    baudRateComBox.Items[9] = Custrom_Bandrate;
+                    customBaudRate += Convert.ToString(e.KeyChar);
+                    baudRateComBox.Items[9] = customBaudRate;
                 }
-                else if ((Convert.ToInt32(e.KeyChar) == 8) && (Custrom_Bandrate.Length != 0))
+                else if ((Convert.ToInt32(e.KeyChar) == 8) && (customBaudRate.Length != 0))
                 {
-                    Custrom_Bandrate = Custrom_Bandrate.Substring(0, Custrom_Bandrate.Length-1);
-                    baudRateComBox.Items[9] = Custrom_Bandrate;
+                    customBaudRate = customBaudRate.Substring(0, customBaudRate.Length-1);
+                    baudRateComBox.Items[9] = customBaudRate;
                 }
             }
             e.Handled = true;
