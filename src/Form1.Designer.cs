@@ -119,10 +119,8 @@ namespace myVsCom
         private string StringToHex(string str)
         {
             int i;
-            char[] strtmp = null;
-            string hexstr = null;
-            strtmp = str.ToCharArray();
-            hexstr = "";                    //返回的字符串
+            char[] strtmp = str.ToCharArray();
+            string hexstr = "";             //返回的字符串
             for (i = 0; i < strtmp.Length; i++)
             {
                 int iValue = Convert.ToInt32(strtmp[i]);
@@ -136,15 +134,13 @@ namespace myVsCom
         {
             int i;
             int Tmp;
-            string hexstr = null;
-            string tmpStr = null, rflt;
-            hexstr = "";                    //中间过程字符串
-            tmpStr = "";                    //返回的字符串
+            string hexstr = "";             //中间过程字符串
+            string tmpStr = "", rflt;       //返回的字符串
 
             //先检测非法字符
             for (i = 0; i < str.Length; i++)
             {
-                Tmp = Convert.ToInt32(Convert.ToChar(str.Substring(i, 1)));
+                Tmp = str[i];
                 if (Tmp == 32)
                 { }
                 else if ((Tmp >= 48) && (Tmp <= 57))
@@ -175,8 +171,7 @@ namespace myVsCom
                     {
                         Tmp = Convert.ToInt32(hexstr.Substring(i, 2), 16);
                     }
-                    char doubleByteChar = (char)Tmp;
-                    tmpStr = tmpStr + Convert.ToString(doubleByteChar);
+                    tmpStr += (char)Tmp;
                 }
                 rflt = tmpStr;
             }
@@ -196,7 +191,7 @@ namespace myVsCom
 
             for (i = 0; i < str.Length; i++)
             {
-                Tag = Convert.ToInt32(Convert.ToChar(str.Substring(i, 1)));
+                Tag = str[i];
                 if ((Tag >= 48) && (Tag <= 57))
                 { }
                 else
@@ -227,15 +222,13 @@ namespace myVsCom
         {
             int i;
             int Tmp;
-            string tmpstr = null;
-            string rtnString = null;
-            tmpstr = "";                    //中间过程字符串
-            rtnString = "";                 //返回的字符串
+            string tmpstr = "";             //中间过程字符串
+            string rtnString = "";          //返回的字符串
 
             //先检测非法字符
             for (i = 0; i < str.Length; i++)
             {
-                Tmp = Convert.ToInt32(Convert.ToChar(str.Substring(i, 1)));
+                Tmp = str[i];
                 if (Tmp == 32)
                 { }
                 else if ((Tmp >= 48) && (Tmp <= 57))
@@ -255,8 +248,7 @@ namespace myVsCom
                 for (i = 0; i < tmpstr.Length; i = i+3)
                 {
                     Tmp = Convert.ToInt32(tmpstr.Substring(i, 3), 10);
-                    char doubleByteChar = (char)Tmp;
-                    rtnString = rtnString + Convert.ToString(doubleByteChar);
+                    rtnString += (char)Tmp;
                 }
                 return rtnString;
             }
@@ -302,9 +294,7 @@ namespace myVsCom
                         {
                             for (int i = 0; i < bytesRead; i++)
                             {
-                                int iValue = Convert.ToInt32(dataRead[i]);
-                                char doubleByteChar = (char)iValue;
-                                recBuff += doubleByteChar.ToString();
+                                recBuff += (char)dataRead[i];
                             }
                             ir = recTextBox.BeginInvoke(new InvokeDelegate(ComReadDelegate));//启动读线程正确显示数据
                             while (comRdThreadFlag && !ir.AsyncWaitHandle.WaitOne(comReadThreadSlpTime)){}  //主线程等待控件更新，关闭窗口时不再等待
@@ -879,7 +869,6 @@ namespace myVsCom
 
             comSndCnt = 0;
             comRcvCnt = 0;
-            serialPort.WriteTimeout = 100;
 
             enterComboBox.SelectedIndex = 0;
             customBaudRate = "";
@@ -892,8 +881,6 @@ namespace myVsCom
             {
                 serialPort.PortName = portNameComboBox.Text;
             }
-
-            int i,j;
 
             switch (baudRateComBox.SelectedIndex)
             {
@@ -926,7 +913,7 @@ namespace myVsCom
                     break;
                 case 9:
                     
-                    int baudRate = (int)StringToDec(baudRateComBox.Items[9].ToString());    //获取自定义波特率
+                    int baudRate = StringToDec(baudRateComBox.Items[9].ToString());         //获取自定义波特率
                     if (baudRate > 0 && baudRate <= 250000)                                 //设置合理的波特率
                     {
                         serialPort.BaudRate = baudRate;
@@ -958,8 +945,7 @@ namespace myVsCom
                     serialPort.DataBits = 8;
                     break;
             }
-            i = stopBitsComBox.SelectedIndex;
-            switch (i)
+            switch (stopBitsComBox.SelectedIndex)
             {
                 case 0:
                     serialPort.StopBits = StopBits.One;
@@ -995,8 +981,7 @@ namespace myVsCom
                     serialPort.Parity = Parity.None;
                     break;
             }
-            j = flowCtlComBox.SelectedIndex;
-            switch (j)
+            switch (flowCtlComBox.SelectedIndex)
             {
                 case 0:
                     serialPort.Handshake = Handshake.None;
@@ -1070,12 +1055,9 @@ namespace myVsCom
         private void timerSndCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             int i;
-            String timMsg = null;
-            String tstr = null;
+            String tstr;
             Boolean flag;
-            String cap = null;
-            cap = null;
-            
+
             if (timerSndCheckBox.Checked)
             {
                 tstr = timerTextBox.Text;                                                   //检测输入是否非法
@@ -1089,16 +1071,16 @@ namespace myVsCom
                 }
                 for (i = 0; i < tstr.Length; i++)
                 {
-                    if (!Char.IsDigit(tstr.Substring(i, 1), 0))
+                    if (!Char.IsDigit(tstr[i]))
                     {
                         flag = false;
                     }
                 }
                 if (flag && Int32.TryParse(tstr, out i))
                 {
-                    if (Convert.ToInt32(timerTextBox.Text) > 10)
+                    if (i > 10)
                     {
-                        timerSendThreadSlpTime = Convert.ToInt32(timerTextBox.Text);
+                        timerSendThreadSlpTime = i;
                     }
                     else
                     {
@@ -1113,10 +1095,7 @@ namespace myVsCom
                 else
                 {
                     timerSndCheckBox.Checked = false;
-                    timMsg = "输入了非法字符";
-                    cap = "输入错误";
-                    MessageBoxButtons btns = MessageBoxButtons.OK;
-                    MessageBox.Show(this, timMsg, cap, btns);
+                    MessageBox.Show(this, "输入了非法字符", "输入错误", MessageBoxButtons.OK);
                 }
             }
         }
@@ -1229,7 +1208,7 @@ namespace myVsCom
 
         private void recTextBox_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if ((Convert.ToInt32(e.KeyChar) >= 32) && (Convert.ToInt32(e.KeyChar) <= 126))
+            if ((e.KeyChar >= 32) && (e.KeyChar <= 126))
             {
                 e.Handled = true;
                 if (echoCheckBox.Checked)
@@ -1256,7 +1235,7 @@ namespace myVsCom
                     }
                 }
             }
-            else if (Convert.ToInt32(e.KeyChar) == 13)
+            else if (e.KeyChar == 13)
             {
                 e.Handled = true;
                 if ((enterComboBox.SelectedIndex == 1) || (enterComboBox.SelectedIndex == 2))
@@ -1265,18 +1244,18 @@ namespace myVsCom
                     {
                         if (hexRecCheckBox.Checked)
                         {
-                            recTextBox.AppendText(StringToHex('\n'.ToString()));
+                            recTextBox.AppendText(StringToHex("\n"));
                         }
                         else
                         {
-                            recTextBox.AppendText('\n'.ToString());
+                            recTextBox.AppendText("\n");
                         }
                     }
                     if (serialPort.IsOpen)
                     {
                         try
                         {
-                            serialPort.Write('\n'.ToString());
+                            serialPort.Write("\n");
                             comSndCnt++;
                             comSndCounter.Text = Convert.ToString(comSndCnt);
                         }
@@ -1291,8 +1270,7 @@ namespace myVsCom
         //帮助菜单栏点击事件
         private void helpStripMenuItem_Click(object sender, EventArgs e)
         {
-            help h = null;
-            h = new help();
+            help h = new help();
             h.ShowDialog();
         }
 
@@ -1315,12 +1293,12 @@ namespace myVsCom
         {
             if (baudRateComBox.SelectedIndex == 9)
             {
-                if ((Convert.ToInt32(e.KeyChar) >= 48) && (Convert.ToInt32(e.KeyChar) <= 57))
+                if ((e.KeyChar >= 48) && (e.KeyChar <= 57))
                 {
                     customBaudRate += Convert.ToString(e.KeyChar);
                     baudRateComBox.Items[9] = customBaudRate;
                 }
-                else if ((Convert.ToInt32(e.KeyChar) == 8) && (customBaudRate.Length != 0))
+                else if ((e.KeyChar == 8) && (customBaudRate.Length != 0))
                 {
                     customBaudRate = customBaudRate.Substring(0, customBaudRate.Length-1);
                     baudRateComBox.Items[9] = customBaudRate;

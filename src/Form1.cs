@@ -66,7 +66,7 @@ namespace myVsCom
         private void comSendButton_Click(object sender, EventArgs e)
         {
             Boolean flag = false;
-            String sndStr = null;
+            String sndStr;
             byte[] sndBytes;
 
             if (serialPort.IsOpen)
@@ -103,7 +103,7 @@ namespace myVsCom
         //发送框回车发送
         private void sndTextBox_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (Convert.ToInt32(e.KeyChar) == 13)
+            if (e.KeyChar == 13)
             {
                 e.Handled = true;
                 comSendButton_Click(sender, e);
