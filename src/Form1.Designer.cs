@@ -115,7 +115,7 @@ namespace myVsCom
             }
         }
 
-        //字符串转换为ASCII码字符串，如："123"-->"31 32 33 34"
+        //字符串转换为ASCII码字符串，如："123"-->"31 32 33 "
         private string StringToHex(string str)
         {
             int i;
@@ -129,7 +129,7 @@ namespace myVsCom
             return hexstr;
         }
 
-        //ASCII码字符串转换为字符串，如："31 32 33 34"-->"123"
+        //ASCII码字符串转换为字符串，如："31 32 33"-->"123"
         private string HexToString(string str, ref Boolean flag)
         {
             int i;
